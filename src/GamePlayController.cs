@@ -113,6 +113,7 @@ public class GamePlayController : MonoBehaviour , BallInterface, ScorePanelInter
 		currLevelData				= Global.Instance.curLevelData;
 		canvas.gameObject.SetActive(true);
 		scorePanel.scorePanelDelegate = this;
+		Utility.videoPlayerDelegate = this;
 		scorePanel.Reset();
 		levelUpPopup.setOnComplete (onLevelUpPopupClose);
 		fbSharePopup.setOnComplete (onSharePopupClose);

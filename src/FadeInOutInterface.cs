@@ -1,0 +1,4 @@
+public interface FadeInOutInterface {
+	void FadeInOutDidFadeIn();
+	void FadeInOutlDidFadeOut();
+}

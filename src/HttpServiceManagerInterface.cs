@@ -1,0 +1,4 @@
+public interface HttpServiceManagerInterface {
+	void HttpServiceManagerDidReceiveData(JSONObject jsonObj, string serviceName);
+	void HttpServiceManagerDidFailWithError(string error, string serviceName);
+}

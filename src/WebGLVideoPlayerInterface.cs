@@ -1,0 +1,4 @@
+public interface WebGLVideoPlayerInterface {
+	void webGLVideoPlayerVideoDidPlay();
+	void webGLVideoPlayerVideoDidStop();
+}
