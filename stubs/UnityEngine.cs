@@ -228,7 +228,6 @@ namespace UnityEngine {
 	// Holds Euler angles, which is all the game's rotations need.
 	public struct Quaternion {
 		public Vector3 eulerAngles;
-		public static Quaternion identity => new Quaternion();
 		public static Quaternion Euler(float x, float y, float z) => new Quaternion { eulerAngles = new Vector3(x, y, z) };
 	}
 
