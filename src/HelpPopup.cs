@@ -25,6 +25,7 @@ public class HelpPopup : MonoBehaviour {
 	
 	
 	public void Show(float windStrenth) {
+		Hide();
 		gameObject.SetActive(true);
 		// The arrow is mirrored by wind sign, and zero counts as negative.
 		directionArrowImage.rectTransform.localScale = new Vector3(windStrenth>0?1:-1, 1f, 1f);

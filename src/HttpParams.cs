@@ -22,7 +22,7 @@ public class HttpParams {
 		// "?a=1&b=2".
 		string result = string.Empty;
 		foreach(KeyValuePair<string, object>itr in dictParams){
-			result += (result == string.Empty ? "?" : "&")+itr.Key+"="+itr.Value.ToString();
+			result += (result == string.Empty ? "?" : "&")+itr.Key+"="+WWW.EscapeURL(itr.Value.ToString());
 		}
 		return result;
 	}

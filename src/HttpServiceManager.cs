@@ -8,6 +8,8 @@ public class HttpServiceManager : MonoBehaviour {
 	
 	public HttpServiceManagerInterface httpServiceDelegate;
 	
+	private int requestsInFlight;
+	
 	void Start () {
 		// Hidden at start. Request reactivates it because coroutines cannot start on an inactive
 		// object.
@@ -19,6 +21,7 @@ public class HttpServiceManager : MonoBehaviour {
 		// as a query string.
 		string url 		= Constants.ServerBaseURL+serviceName+"/";
 		gameObject.SetActive(true);
+		requestsInFlight++;
 		StartCoroutine(httpService(serviceName,url, httpParams));
 	}
 	
@@ -38,6 +41,8 @@ public class HttpServiceManager : MonoBehaviour {
 			Debug.Log("ERROR: " + httpRequest.error);
 			httpServiceDelegate.HttpServiceManagerDidFailWithError(httpRequest.error,serviceName);
 		}
-		gameObject.SetActive(false);
+		httpRequest.Dispose();
+		if(--requestsInFlight == 0)
+			gameObject.SetActive(false);
 	}
 }

@@ -79,7 +79,12 @@ namespace UnityEngine {
 		public Transform transform => (Transform)components[0];
 		public bool activeInHierarchy => activeSelf && (transform.parent == null ? !isPrefab : transform.parent.gameObject.activeInHierarchy);
 
-		public void SetActive(bool value) => activeSelf = value;
+		// Deactivating an object stops its coroutines, as in Unity.
+		public void SetActive(bool value){
+			activeSelf = value;
+			if (!value)
+				Engine.routines.RemoveAll(r => r.owner.gameObject == this);
+		}
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
 		public T AddComponent<T>() where T : Component, new() {
@@ -118,7 +123,7 @@ namespace UnityEngine {
 
 		public void StartCoroutine(IEnumerator routine){
 			if (routine.MoveNext())
-				Engine.routines.Add(routine);
+				Engine.routines.Add((this, routine));
 		}
 	}
 
@@ -128,7 +133,7 @@ namespace UnityEngine {
 	public static class Engine {
 		class Timer { public float due; public MonoBehaviour owner; public Action action; }
 		static List<Timer> timers = new List<Timer>();
-		internal static List<IEnumerator> routines = new List<IEnumerator>();
+		internal static List<(MonoBehaviour owner, IEnumerator routine)> routines = new List<(MonoBehaviour owner, IEnumerator routine)>();
 		static float clock;
 
 		public static void Frame(float frameTime){
@@ -150,8 +155,8 @@ namespace UnityEngine {
 				if (due.owner == null || GameObject.all.Contains(due.owner.gameObject))
 					due.action();
 			}
-			foreach (IEnumerator routine in routines.ToList())
-				if (!routine.MoveNext())
+			foreach (var routine in routines.ToList())
+				if (routines.Contains(routine) && !routine.routine.MoveNext())
 					routines.Remove(routine);
 			LeanTween.update(Time.deltaTime);
 			Input.endFrame();
@@ -346,7 +351,7 @@ namespace UnityEngine {
 	}
 
 	// Unity fetches in the background; this one fetches when made, so it is done when yielded.
-	public class WWW {
+	public class WWW : IDisposable {
 		static readonly HttpClient client = new HttpClient();
 		public string text, error;
 
@@ -360,6 +365,9 @@ namespace UnityEngine {
 				error = e.GetBaseException().Message;
 			}
 		}
+
+		public static string EscapeURL(string s) => System.Net.WebUtility.UrlEncode(s);
+		public void Dispose(){}
 	}
 
 	public class WWWForm {

@@ -76,9 +76,11 @@ public class PartsTests : FadeInOutInterface, HttpServiceManagerInterface {
 		run(0.1f);
 		Assert.False(manager.gameObject.activeSelf);
 		manager.Request("missing");
+		manager.Request("scores");
 		run(0.1f);
+		Assert.False(manager.gameObject.activeSelf);
 		listener.Stop();
-		Assert.Equal(new[] { "scores {\"url\":\"/scores/?a=1&b=2\"}", "missing failed: 404 Not Found" }, calls);
+		Assert.Equal(new[] { "scores {\"url\":\"/scores/?a=1&b=2\"}", "missing failed: 404 Not Found", "scores {\"url\":\"/scores/\"}" }, calls);
 	}
 
 	[Fact]
