@@ -51,7 +51,7 @@ public class FadeInOut : MonoBehaviour {
 			bgImage.color = new Color(bgImg.color.r, bgImg.color.g, bgImg.color.b, 0f);
 			gameObject.SetActive(false);
 			if(fadeInOutInterface != null){
-				fadeInOutInterface.FadeInOutlDidFadeOut();
+				fadeInOutInterface.FadeInOutDidFadeOut();
 			}
 		}
 	}

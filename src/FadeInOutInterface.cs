@@ -1,4 +1,4 @@
 public interface FadeInOutInterface {
 	void FadeInOutDidFadeIn();
-	void FadeInOutlDidFadeOut();
+	void FadeInOutDidFadeOut();
 }

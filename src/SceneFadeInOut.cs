@@ -28,6 +28,6 @@ public class SceneFadeInOut : MonoBehaviour, FadeInOutInterface {
 		Application.LoadLevel(levelToLoad);
 	}
 	
-	public void FadeInOutlDidFadeOut(){
+	public void FadeInOutDidFadeOut(){
 	}
 }

@@ -13,7 +13,7 @@ public class PartsTests : FadeInOutInterface, HttpServiceManagerInterface {
 	List<string> calls = new List<string>();
 
 	void FadeInOutInterface.FadeInOutDidFadeIn() => calls.Add("in");
-	void FadeInOutInterface.FadeInOutlDidFadeOut() => calls.Add("out");
+	void FadeInOutInterface.FadeInOutDidFadeOut() => calls.Add("out");
 	void HttpServiceManagerInterface.HttpServiceManagerDidReceiveData(JSONObject jsonObj, string serviceName) => calls.Add(serviceName + " " + jsonObj);
 	void HttpServiceManagerInterface.HttpServiceManagerDidFailWithError(string error, string serviceName) => calls.Add(serviceName + " failed: " + error);
 
