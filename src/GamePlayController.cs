@@ -272,12 +272,12 @@ public class GamePlayController : MonoBehaviour , BallInterface, ScorePanelInter
 	/// </summary>
 	void updatePotData(Ball ball){
 		bool hasPot				= ball.HasPot;
-		bool isHitOnHoopOnce	= ball.HitOnHoopCount == 0;
+		bool isFlawlessShot		= ball.HitOnHoopCount == 0;
 		if(!hasPot){
 			numOfPots = 0;
 			scorePanel.BallDidNotPot();
 			hoop.IsHoopOnFire	= false;
-		}else if(isHitOnHoopOnce)
+		}else if(isFlawlessShot)
 		{
 			hoop.IsHoopOnFire	= true;
 		}
@@ -307,29 +307,29 @@ public class GamePlayController : MonoBehaviour , BallInterface, ScorePanelInter
 		numOfPots++;
 		
 		cameraController.Shaking = true;
-		bool isHitOnHoopOnce		 = ball.HitOnHoopCount == 0;
+		bool isFlawlessShot			 = ball.HitOnHoopCount == 0;
 		// Each pot in the streak is worth 2 points per pot so far. Fire, no hoop contact and every
 		// third pot each double it, so a third pot that is on fire and touches no hoop scores 6×8
 		// = 48.
 		int localScore				 = 2 * numOfPots;
 		float localTime				 = 5f;
-		bool isHack					 = numOfPots % 3 == 0 ;//Every third shot, show special effect animation 
+		bool isThreeXCombo			 = numOfPots % 3 == 0 ;//Every third shot, show special effect animation 
 		
 		if(hoop.IsHoopOnFire){
 			localScore *= 2;
 			ball.MakeFireOnBall();
 		}
-		if(isHitOnHoopOnce){
+		if(isFlawlessShot){
 			Utility.DeviceVibrate();
 			localScore *= 2; 
 			hoop.HitFlawlessShot();
 		}
-		if(isHack){
+		if(isThreeXCombo){
 			localScore *= 2; 
 			hoop.ThreeXCombo();
 		}
 		
-		if(isHack){
+		if(isThreeXCombo){
 			soundController.Play("3xCombo",1f);
 		}else{
 			soundController.Play("Bhar",1f);
