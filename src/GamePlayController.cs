@@ -335,7 +335,7 @@ public class GamePlayController : MonoBehaviour , BallInterface, ScorePanelInter
 			soundController.Play("Bhar",1f);
 		}
 		
-		hoop.DidPodABall();
+		hoop.DidPotABall();
 		addToScore(localScore,localTime,ball);
 	}
 	
@@ -354,7 +354,7 @@ public class GamePlayController : MonoBehaviour , BallInterface, ScorePanelInter
 	
 	public void pausePopupReplayBtnHandler(){
 		pausePopup.Hide();
-		replyBtnHandler ();
+		replayBtnHandler ();
 	}
 	
 	public void pausePopupMainMenuBtnHandler(){
@@ -386,7 +386,7 @@ public class GamePlayController : MonoBehaviour , BallInterface, ScorePanelInter
 	
 	public void tropyReplayBtnHandler(){
 		tropyPopup.Hide();
-		replyBtnHandler();
+		replayBtnHandler();
 	}
 	
 	public void tropyMainMenuBtnHandler(){
@@ -396,7 +396,7 @@ public class GamePlayController : MonoBehaviour , BallInterface, ScorePanelInter
 	
 	public void gameoverPopupReplayBtnHandler(){
 		gameOverPopup.Hide();
-		replyBtnHandler();
+		replayBtnHandler();
 	}
 	
 	public void gameoverPopupMainMenuBtnHandler(){
@@ -409,7 +409,7 @@ public class GamePlayController : MonoBehaviour , BallInterface, ScorePanelInter
 		sceneFadeInOut.LoadLevel("MainMenu");
 	}
 	
-	void replyBtnHandler(){
+	void replayBtnHandler(){
 		playButtonClickAudio();
 		sceneFadeInOut.ReloadLevel();
 	}

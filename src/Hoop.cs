@@ -68,9 +68,9 @@ public class Hoop : MonoBehaviour {
 	/// second sphere is left unset. The net is pushed at twice the ball's wind value.
 	/// </summary>
 	public void AddCollider(GameObject gameObj, float windStrenth){
-		ClothSphereColliderPair clothSphar = new ClothSphereColliderPair();
-		clothSphar.first	= gameObj.GetComponent<SphereCollider>();
-		net.sphereColliders = new ClothSphereColliderPair[] {clothSphar};
+		ClothSphereColliderPair clothSpherePair = new ClothSphereColliderPair();
+		clothSpherePair.first	= gameObj.GetComponent<SphereCollider>();
+		net.sphereColliders = new ClothSphereColliderPair[] {clothSpherePair};
 		net.externalAcceleration = new Vector3(windStrenth * 2f, 0, 0);
 	}
 	
@@ -85,7 +85,7 @@ public class Hoop : MonoBehaviour {
 		Instantiate (threeXComboPrefb, tempFlawlessTransf.position, tempFlawlessTransf.rotation);
 	}
 
-	public void DidPodABall(){
+	public void DidPotABall(){
 		Instantiate (ballPotParticlePrefb, tempHoopParticleTransf.position, tempHoopParticleTransf.rotation);
 	}
 }
