@@ -176,8 +176,7 @@ public class GamePlayController : MonoBehaviour , BallInterface, ScorePanelInter
 	{
 		// Start and end points share the near-plane depth, so their difference is a drag across
 		// the screen.
-		Vector3 result = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, Camera.main.nearClipPlane));
-		return result;
+		return Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, Camera.main.nearClipPlane));
 	}
 	
 	bool onMouseDown()
@@ -236,7 +235,7 @@ public class GamePlayController : MonoBehaviour , BallInterface, ScorePanelInter
 		updateWindStrenth();
 		userInteraction = true;
 		cameraController.ResetCamera(false);
-		GameObject ballObj = (GameObject)GameObject.Instantiate(basketballPrefb,tempBallTransf.position,tempBallTransf.rotation);
+		GameObject ballObj = GameObject.Instantiate(basketballPrefb,tempBallTransf.position,tempBallTransf.rotation);
 		currBall				= ballObj.GetComponent<Ball>();
 		currBall.ballDelegate	= this;
 		hoop.AddCollider(ballObj, windForce.x);

@@ -43,7 +43,7 @@ public class HelpPopup : MonoBehaviour {
 	void startHandAnimation(){
 		handImage.rectTransform.rotation = initRotation;
 		// Swings the hand 60 degrees, 1 s per leg, back and forth until Hide cancels it by id.
-		handAnimId = LeanTween.rotate((RectTransform)handImage.rectTransform, 60f, 1f).setLoopPingPong().uniqueId;
+		handAnimId = LeanTween.rotate(handImage.rectTransform, 60f, 1f).setLoopPingPong().uniqueId;
 	}
 	void stopHandAnimation(){
 		LeanTween.cancel(handAnimId);

@@ -17,10 +17,9 @@ public class HighScore : MonoBehaviour {
 	public void showAt(Vector3 pos){
 		highScoreImg.rectTransform.localScale = new Vector3(0, 0, 1.0f);
 		highScoreImg.rectTransform.anchoredPosition3D = pos;
-		Vector3 newPos = new Vector3(0, 0, 0);
 
-		LeanTween.move(highScoreImg.rectTransform, newPos, 0.5f);
-		LeanTween.scale(highScoreImg.rectTransform, new Vector3(1f, 1f, 1f), 0.5f).setEase (LeanTweenType.easeOutExpo);
+		LeanTween.move(highScoreImg.rectTransform, Vector3.zero, 0.5f);
+		LeanTween.scale(highScoreImg.rectTransform, Vector3.one, 0.5f).setEase (LeanTweenType.easeOutExpo);
 		LeanTween.rotate (highScoreImg.rectTransform, -360f, 0.5f);
 
 		Destroy (gameObject, 2.5f);
